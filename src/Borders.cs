@@ -23,14 +23,14 @@ namespace AppUiFramework
                         OffsetY = 0,
                         Blur = elevation,
                         Spread = elevation * 0.2
-                    }, new BoxShadow
+                    }, new[] { new BoxShadow
                     {
                         Color = Color.FromArgb(61, 0, 0, 0),
                         OffsetX = 0,
                         OffsetY = elevation,
                         Blur =elevation,
                         Spread = elevation * 0.2
-                    })
+                    } })
                 };
 
                 result.Background = AppUiFramework.Theme.ThemeBrushes.GetBrush(AppUiFramework.Theme.ThemeBrushes.Name.ControlBackgroundBrush);

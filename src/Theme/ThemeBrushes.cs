@@ -21,6 +21,7 @@ namespace AppUiFramework.Theme
             ButtonControlBrush,
             ButtonControlHoverBrush,
             ButtonControlActiveBrush,
+            ButtonCheckedControlBrush,
             TextSuccessBrush,
             TextErrorBrush,
             TextWarningBrush,

@@ -1,0 +1,133 @@
+using System;
+using System.IO;
+
+using Avalonia;
+using Avalonia.Controls;
+using Avalonia.Headless.XUnit;
+using Avalonia.Media;
+using Avalonia.Media.Imaging;
+using Xunit;
+
+using AppUiFramework.Theme;
+using PlasticGui;
+
+namespace AppUiFramework.Tests.Theme
+{
+    public class AppThemeTests : IDisposable
+    {
+        public void Dispose()
+        {
+            AppTheme.SwitchTheme(AppTheme.Name.Light);
+        }
+
+        [AvaloniaFact]
+        public void ThemeStartsFromTheArgumentOverTheSavedSetting()
+        {
+            AppTheme.SwitchTheme(AppTheme.Name.Light);
+
+            TestApp.RestartTheme(true);
+
+            Assert.Equal(AppTheme.Name.Dark, AppTheme.CurrentTheme);
+            Assert.Equal(DarkTextColor, ThemeColors.GetColor(ThemeColors.Name.TextColor));
+        }
+
+        [AvaloniaFact]
+        public void ThemeStartsFromTheSavedSettingAfterARestart()
+        {
+            AppTheme.SwitchTheme(AppTheme.Name.Dark);
+
+            Assert.Contains("ColorTheme=Dark", File.ReadAllText(PlasticGuiConfig.GetConfigFile()));
+
+            TestApp.RestartTheme(null);
+
+            Assert.Equal(AppTheme.Name.Dark, AppTheme.CurrentTheme);
+            Assert.Equal(DarkTextColor, ThemeColors.GetColor(ThemeColors.Name.TextColor));
+        }
+
+        [AvaloniaFact]
+        public void SwitchTellsTheListenersAndSavesTheTheme()
+        {
+            Listener listener = new Listener();
+            AppTheme.AddChangeListener(listener);
+
+            try
+            {
+                AppTheme.SwitchTheme(AppTheme.Name.Dark);
+            }
+            finally
+            {
+                AppTheme.RemoveChangeListener(listener);
+            }
+
+            Assert.Equal(AppTheme.Name.Dark, listener.Theme);
+            Assert.Equal("Dark", GeneralSettings.GetColorTheme(PlasticGuiConfig.GetConfigFile()));
+        }
+
+        [AvaloniaFact]
+        public void EveryBrushIsFoundInBothThemesAndFollowsTheSwitch()
+        {
+            foreach (AppTheme.Name theme in Enum.GetValues<AppTheme.Name>())
+            {
+                AppTheme.SwitchTheme(theme);
+
+                foreach (ThemeBrushes.Name name in Enum.GetValues<ThemeBrushes.Name>())
+                    Assert.NotSame(Brushes.Red, ThemeBrushes.GetBrush(name));
+            }
+
+            IBrush textBrush = ThemeBrushes.GetBrush(ThemeBrushes.Name.TextBrush);
+            Color darkColor = ((ISolidColorBrush)textBrush).Color;
+
+            AppTheme.SwitchTheme(AppTheme.Name.Light);
+
+            Assert.NotEqual(darkColor, ((ISolidColorBrush)textBrush).Color);
+        }
+
+        [AvaloniaFact]
+        public void IconIsTintedWithTheIconBrushAndRetintedOnSwitch()
+        {
+            IImage icon = LoadedImages.GetImage("IconWarning");
+
+            Assert.Equal(
+                ThemeBrushes.GetBrushColor(ThemeBrushes.Name.IconPrimaryBrush),
+                GetCenterPixel(icon));
+
+            AppTheme.SwitchTheme(AppTheme.Name.Dark);
+
+            Assert.Equal(
+                ThemeBrushes.GetBrushColor(ThemeBrushes.Name.IconPrimaryBrush),
+                GetCenterPixel(icon));
+        }
+
+        static Color GetCenterPixel(IImage image)
+        {
+            Image control = new Image { Source = image, Width = 16, Height = 16 };
+            control.Measure(new Size(16, 16));
+            control.Arrange(new Rect(0, 0, 16, 16));
+
+            using RenderTargetBitmap bitmap = new RenderTargetBitmap(new PixelSize(16, 16));
+            bitmap.Render(control);
+
+            byte[] pixels = new byte[16 * 16 * 4];
+            unsafe
+            {
+                fixed (byte* buffer = pixels)
+                    bitmap.CopyPixels(new PixelRect(0, 0, 16, 16), (IntPtr)buffer, pixels.Length, 16 * 4);
+            }
+
+            int center = (8 * 16 + 8) * 4;
+            return Color.FromArgb(pixels[center + 3], pixels[center + 2], pixels[center + 1], pixels[center]);
+        }
+
+        class Listener : AppTheme.IChangeListener
+        {
+            internal AppTheme.Name? Theme;
+
+            void AppTheme.IChangeListener.OnAppThemeChanged(AppTheme.Name theme)
+            {
+                Theme = theme;
+            }
+        }
+
+        static readonly Color DarkTextColor = Color.Parse("#E6E6E6");
+    }
+}
