@@ -6,8 +6,6 @@ using System.Drawing;
 using Avalonia.Controls;
 using Avalonia.Media;
 
-using Codice.Client.Commands;
-using Codice.Client.Commands.Mount;
 using Codice.Client.Common;
 using Codice.LogWrapper;
 using Codice.Utils;

@@ -102,10 +102,10 @@ namespace AppUiFramework
             if (e.Reason != WindowResizeReason.User)
                 return;
 
-            // Divides by the zoom so the stored size stays unzoomed, e.g. 1000 at zoom 1.25 is
-            // stored as 800.
-            mUserSetWidth = e.ClientSize.Width / ZoomHandler.Instance.ZoomLevel;
-            mUserSetHeight = e.ClientSize.Height / ZoomHandler.Instance.ZoomLevel;
+            // A window that resizes with zoom divides by the zoom so the stored size stays
+            // unzoomed, e.g. 1000 at zoom 1.25 is stored as 800; any other stores the size as is.
+            mUserSetWidth = e.ClientSize.Width / (AllowZoomResize() ? ZoomHandler.Instance.ZoomLevel : 1);
+            mUserSetHeight = e.ClientSize.Height / (AllowZoomResize() ? ZoomHandler.Instance.ZoomLevel : 1);
         }
         
         bool AllowZoomResize()

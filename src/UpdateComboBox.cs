@@ -17,8 +17,8 @@ namespace AppUiFramework
                 items.Add(item);
 
             items.Sort();
-            // Reassigns the same list after changing it.
-            comboBox.ItemsSource = items;
+            // Assigns a copy: the same list again would not be shown.
+            comboBox.ItemsSource = new List<string>(items);
             comboBox.SelectedIndex = items.IndexOf(item);
         }
 
@@ -34,7 +34,7 @@ namespace AppUiFramework
             }
 
             items.Add(item);
-            comboBox.ItemsSource = items;
+            comboBox.ItemsSource = new List<string>(items);
             comboBox.SelectedIndex = items.IndexOf(item);
         }
     }

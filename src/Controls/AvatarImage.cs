@@ -249,7 +249,7 @@ namespace AppUiFramework.Controls
                 // Clearing first stops the previous user's picture from showing while the new one
                 // downloads.
                 InvalidateGravatar(true);
-                ToolTip.SetTip(this, mShowTooltip ? UserName : null);
+                ToolTip.SetTip(this, mShowTooltip ? Tooltip ?? UserName : null);
 
                 InvalidateVisual();
             }

@@ -1,3 +1,4 @@
+using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Layout;
 using Avalonia.Media;
@@ -77,7 +78,7 @@ namespace AppUiFramework.Controls
             textBlock = ControlBuilder.TextBlocks.CreateTextBlock();
             textBlock.VerticalAlignment = VerticalAlignment.Center;
 
-            textBlock.FontSize = Theme.ThemeFontSizes.GetFontSize(Theme.ThemeFontSizes.Name.BodyFontSize);
+            textBlock.FontSize = AppUiFramework.Theme.ThemeFontSizes.GetFontSize(AppUiFramework.Theme.ThemeFontSizes.Name.BodyFontSize);
             textBlock.FontWeight = FontWeight.SemiBold;
 
             panel.Children.Add(icon);

@@ -62,7 +62,8 @@ namespace AppUiFramework.Controls
             internal TransientPopup()
             {
                 // The timer is created stopped; it is started only when the popup opens.
-                mTimer = new DispatcherTimer(TimeSpan.FromSeconds(3), DispatcherPriority.Render, Timer_Tick);
+                mTimer = new DispatcherTimer(DispatcherPriority.Render) { Interval = TimeSpan.FromSeconds(3) };
+                mTimer.Tick += Timer_Tick;
             }
 
             internal void Dispose()

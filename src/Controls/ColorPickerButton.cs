@@ -39,8 +39,8 @@ namespace AppUiFramework.Controls
 
             Border popupUnderlay = new Border();
             popupUnderlay.Child = mColorPicker;
-            popupUnderlay.Background = Theme.ThemeBrushes.GetBrush(Theme.ThemeBrushes.Name.ControlBrush);
-            popupUnderlay.BorderBrush = Theme.ThemeBrushes.GetBrush(Theme.ThemeBrushes.Name.ControlBorderBrush);
+            popupUnderlay.Background = AppUiFramework.Theme.ThemeBrushes.GetBrush(AppUiFramework.Theme.ThemeBrushes.Name.ControlBrush);
+            popupUnderlay.BorderBrush = AppUiFramework.Theme.ThemeBrushes.GetBrush(AppUiFramework.Theme.ThemeBrushes.Name.ControlBorderBrush);
             popupUnderlay.BorderThickness = new Thickness(1f);
 
             mPopup.Child = popupUnderlay;
@@ -139,9 +139,9 @@ namespace AppUiFramework.Controls
             {
                 mIsOpeningPopup = true;
                 mPopup.Open();
-                // Syncs the picker to the background. The cast assumes the background is an
-                // ImmutableSolidColorBrush, which holds once a color has been picked.
-                mColorPicker.Color = ((ImmutableSolidColorBrush)Background).Color;
+                // Syncs the picker to the background, a solid brush: the theme's before a color
+                // has been picked.
+                mColorPicker.Color = ((ISolidColorBrush)Background).Color;
             }
             finally
             {

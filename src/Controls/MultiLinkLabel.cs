@@ -5,8 +5,6 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Layout;
 
-using ControlBuilder;
-
 using AppUiFramework.Controls;
 using AppUiFramework.Exceptions;
 
@@ -28,11 +26,11 @@ namespace AppUiFramework.Controls
             MultiLinkLabel multiLinkLabel = new MultiLinkLabel(data);
 
             foreach (TextBlock textBlock in multiLinkLabel.TextBlocks)
-                textBlock.FontSize = Theme.ThemeFontSizes.GetFontSize(Theme.ThemeFontSizes.Name.BodySmallerFontSize);
+                textBlock.FontSize = AppUiFramework.Theme.ThemeFontSizes.GetFontSize(AppUiFramework.Theme.ThemeFontSizes.Name.BodySmallerFontSize);
 
             foreach (Button linkButton in multiLinkLabel.Buttons)
             {
-                linkButton.FontSize = Theme.ThemeFontSizes.GetFontSize(Theme.ThemeFontSizes.Name.BodySmallerFontSize);
+                linkButton.FontSize = AppUiFramework.Theme.ThemeFontSizes.GetFontSize(AppUiFramework.Theme.ThemeFontSizes.Name.BodySmallerFontSize);
                 // Only the top margin changes, from 3 to 4, to keep the smaller link text aligned
                 // with the smaller plain text.
                 linkButton.Margin = new Thickness(

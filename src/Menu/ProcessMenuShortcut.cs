@@ -5,7 +5,6 @@ using Avalonia.Controls;
 using Avalonia.Input;
 using Avalonia.Interactivity;
 
-using AppUiFramework.Keyboard;
 
 namespace AppUiFramework.Menu
 {

@@ -1,10 +1,13 @@
 using System;
 using System.IO;
+using System.Threading;
 
 using Avalonia;
 using Avalonia.Headless;
 
 using AppUiFramework.Theme;
+using AppUiFramework.Threading;
+using Codice.Client.Common.Threading;
 using PlasticGui;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -21,6 +24,9 @@ namespace AppUiFramework.Tests
         public static AppBuilder BuildAvaloniaApp()
         {
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", ConfigHome);
+            // The test runner holds pool threads while a test runs; background work and timers
+            // get threads of their own at once.
+            ThreadPool.SetMinThreads(16, 16);
 
             return AppBuilder.Configure<TestApp>()
                 .UseSkia()
@@ -29,6 +35,7 @@ namespace AppUiFramework.Tests
 
         public override void Initialize()
         {
+            ThreadWaiter.Initialize(new PlasticThreadWaiterBuilder());
             AppTheme.Initialize(false, new TraceTimer.Span());
         }
 

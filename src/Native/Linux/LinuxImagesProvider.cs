@@ -52,13 +52,21 @@ namespace AppUiFramework.Native.Linux
             bool isDirectory, int size, out IImage image)
         {
             // GTK calls must run on the GLib thread, so the lookup is posted there and this thread
-            // blocks until it finishes.
-            Task<IImage> task = GtkInteropHelper.RunOnGlibThread<IImage>(() =>
+            // blocks until it finishes. When GTK cannot start, there is no image.
+            try
             {
-                return LoadImage(fileName, isDirectory, size);
-            });
-            task.Wait();
-            image = task.Result;
+                Task<IImage> task = GtkInteropHelper.RunOnGlibThread<IImage>(() =>
+                {
+                    return LoadImage(fileName, isDirectory, size);
+                });
+                task.Wait();
+                image = task.Result;
+            }
+            catch (Exception ex)
+            {
+                mLog.ErrorFormat("Can't start GTK to load the icon of {0}: {1}", fileName, ex.Message);
+                image = null;
+            }
             return image != null;
         }
 

@@ -1,0 +1,23 @@
+using System;
+
+using Avalonia;
+using Avalonia.Controls;
+
+namespace AppUiFramework.Controls
+{
+    /// <summary>
+    /// Segmented buttons in a row, one of them selected: its items are the segments.
+    /// </summary>
+    public class ButtonGroup : ListBox
+    {
+        public event EventHandler SelectedSegmentChanged;
+
+        protected override void OnPropertyChanged(AvaloniaPropertyChangedEventArgs change)
+        {
+            base.OnPropertyChanged(change);
+
+            if (change.Property == SelectedIndexProperty)
+                SelectedSegmentChanged?.Invoke(this, EventArgs.Empty);
+        }
+    }
+}
