@@ -1,11 +1,8 @@
 using System;
 using System.IO;
 
-using Avalonia;
-using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
 using Avalonia.Media;
-using Avalonia.Media.Imaging;
 using Xunit;
 
 using AppUiFramework.Theme;
@@ -89,33 +86,13 @@ namespace AppUiFramework.Tests.Theme
 
             Assert.Equal(
                 ThemeBrushes.GetBrushColor(ThemeBrushes.Name.IconPrimaryBrush),
-                GetCenterPixel(icon));
+                Rendering.GetPixel(icon, 8, 8));
 
             AppTheme.SwitchTheme(AppTheme.Name.Dark);
 
             Assert.Equal(
                 ThemeBrushes.GetBrushColor(ThemeBrushes.Name.IconPrimaryBrush),
-                GetCenterPixel(icon));
-        }
-
-        static Color GetCenterPixel(IImage image)
-        {
-            Image control = new Image { Source = image, Width = 16, Height = 16 };
-            control.Measure(new Size(16, 16));
-            control.Arrange(new Rect(0, 0, 16, 16));
-
-            using RenderTargetBitmap bitmap = new RenderTargetBitmap(new PixelSize(16, 16));
-            bitmap.Render(control);
-
-            byte[] pixels = new byte[16 * 16 * 4];
-            unsafe
-            {
-                fixed (byte* buffer = pixels)
-                    bitmap.CopyPixels(new PixelRect(0, 0, 16, 16), (IntPtr)buffer, pixels.Length, 16 * 4);
-            }
-
-            int center = (8 * 16 + 8) * 4;
-            return Color.FromArgb(pixels[center + 3], pixels[center + 2], pixels[center + 1], pixels[center]);
+                Rendering.GetPixel(icon, 8, 8));
         }
 
         class Listener : AppTheme.IChangeListener
