@@ -2,6 +2,7 @@ using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 
+using AppUiFramework.Controls;
 using AppUiFramework.Theme;
 using AppUiFramework.Threading;
 using Codice.Client.Common.Threading;
@@ -30,6 +31,9 @@ namespace AppUiFramework.Example
             TextBox searchTextBox = ControlBuilder.TextBoxes.CreateSearchTextBox();
             searchTextBox.Watermark = "Search";
 
+            TextBlock answer = ControlBuilder.TextBlocks.CreateTextBlock();
+            Button askButton = ControlBuilder.Buttons.CreateButton("Ask a question");
+
             StackPanel panel = new StackPanel { Margin = new Thickness(20), Spacing = 12 };
             panel.Children.Add(ControlBuilder.TextBlocks.CreateTitle("AppUiFramework"));
             panel.Children.Add(ControlBuilder.Notifications.Create(
@@ -37,14 +41,19 @@ namespace AppUiFramework.Example
             panel.Children.Add(searchTextBox);
             panel.Children.Add(ControlBuilder.Checkboxes.CreateCheckBox("A check box"));
             panel.Children.Add(switchButton);
+            panel.Children.Add(askButton);
+            panel.Children.Add(answer);
 
             PlasticWindowBase window = new PlasticWindowBase
             {
                 Title = "AppUiFramework example",
                 Width = 480,
-                Height = 400,
+                Height = 480,
                 Content = new ZoomTransformControl { Child = panel }
             };
+
+            askButton.Click += (sender, e) => answer.Text = "Clicked: " + MessageBox.ShowStandardMessage(
+                window, "Question", "Keep the changes?", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
 
             ((IClassicDesktopStyleApplicationLifetime)ApplicationLifetime).MainWindow = window;
 

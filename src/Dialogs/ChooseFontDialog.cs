@@ -10,7 +10,6 @@ using Avalonia.Interactivity;
 using Avalonia.Media;
 using Avalonia.Styling;
 
-using AppUiFramework.DialogButtons;
 using AppUiFramework.Exceptions;
 
 namespace AppUiFramework.Dialogs
@@ -297,8 +296,9 @@ namespace AppUiFramework.Dialogs
 
         bool IsDefaultFontSelected()
         {
-            // With no matching default font, the restore button stays hidden.
-            return mDefaultFontFamily != null &&
+            // With no matching default font there is nothing to restore, so the restore button
+            // stays hidden.
+            return mDefaultFontFamily == null ||
                 ((object)mDefaultFontFamily).Equals(mFontFamiliesComboBox.SelectedItem);
         }
 

@@ -1,0 +1,10 @@
+namespace AppUiFramework
+{
+    public enum DialogResult
+    {
+        None = 0,
+        Positive,
+        Neutral,
+        Negative
+    }
+}

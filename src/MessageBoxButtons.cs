@@ -1,0 +1,10 @@
+namespace AppUiFramework
+{
+    public enum MessageBoxButtons
+    {
+        OK,
+        OKCancel,
+        YesNoCancel,
+        YesNo
+    }
+}

@@ -1,0 +1,11 @@
+namespace AppUiFramework
+{
+    public enum MessageBoxIcon
+    {
+        None,
+        Error,
+        Question,
+        Warning,
+        Information
+    }
+}
