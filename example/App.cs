@@ -1,12 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Controls.ApplicationLifetimes;
 
 using AppUiFramework.Controls;
+using AppUiFramework.DataGrid;
+using AppUiFramework.DataGrid.CellPanels;
+using AppUiFramework.DataGrid.Table;
 using AppUiFramework.Theme;
 using AppUiFramework.Threading;
 using Codice.Client.Common.Threading;
 using PlasticGui;
+using PlasticGui.WorkspaceWindow;
 
 namespace AppUiFramework.Example
 {
@@ -48,9 +56,28 @@ namespace AppUiFramework.Example
             {
                 Title = "AppUiFramework example",
                 Width = 480,
-                Height = 480,
+                Height = 660,
                 Content = new ZoomTransformControl { Child = panel }
             };
+
+            PlasticTable<string> table = new PlasticTable<string>(
+                new[] { new PlasticTableColumn("Name", int.MaxValue, PlasticTableColumn.RenderType.Image | PlasticTableColumn.RenderType.Text) },
+                (column, name) => new PlasticTableCell(name, PlasticImages.GetFileIcon(name)),
+                name => name,
+                StringComparer.Ordinal,
+                new Dictionary<string, IComparer<string>> { { "Name", StringComparer.Ordinal } },
+                (text, names) => names.Where(name => name.Contains(text, StringComparison.OrdinalIgnoreCase)).ToList(),
+                PlasticTable<string>.SelectionType.Multiple,
+                "Name",
+                true,
+                "example",
+                new Thickness(1));
+            ((IPlasticTable<string>)table).FillEntriesAndSelectRows(
+                new List<string> { "readme.md", "build.sh", "theme.axaml", "main.cs", "notes.txt" }, null, null);
+            table.Table.Height = 160;
+
+            panel.Children.Add(new FilterEntry(table, window));
+            panel.Children.Add(table.Table);
 
             askButton.Click += (sender, e) => answer.Text = "Clicked: " + MessageBox.ShowStandardMessage(
                 window, "Question", "Keep the changes?", MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);

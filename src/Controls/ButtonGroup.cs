@@ -8,7 +8,7 @@ namespace AppUiFramework.Controls
     /// <summary>
     /// Segmented buttons in a row, one of them selected: its items are the segments.
     /// </summary>
-    public class ButtonGroup : ListBox
+    public class ButtonGroup : Avalonia.Controls.ListBox
     {
         public event EventHandler SelectedSegmentChanged;
 

@@ -13,7 +13,7 @@ namespace AppUiFramework.DataGrid
         /// Indexes the visible rows, so targetRow is a row index, not a model index; out-of-range
         /// indices throw.
         /// </summary>
-        public static T GetNodeAtRow<T>(Avalonia.Controls.TreeDataGrid dataGrid, int targetRow)
+        public static T GetNodeAtRow<T>(this Avalonia.Controls.TreeDataGrid dataGrid, int targetRow)
         {
             return (T)dataGrid.Rows[targetRow].Model;
         }

@@ -3,6 +3,7 @@ using System;
 using Avalonia.Controls;
 using Avalonia.Controls.Primitives;
 using Avalonia.Interactivity;
+using Avalonia.VisualTree;
 
 namespace AppUiFramework.DataGrid
 {
@@ -50,8 +51,9 @@ namespace AppUiFramework.DataGrid
 
         static bool IsClickedOnHeader(Avalonia.Interactivity.RoutedEventArgs args)
         {
-            return ((Control)args.Source).GetInteractiveParent()
-                is TreeDataGridColumnHeader;
+            // The source may be deep inside the header, such as the text of its title.
+            return ((Control)args.Source).FindAncestorOfType<TreeDataGridColumnHeader>(true)
+                != null;
         }
 
         public interface IPlasticContextMenu

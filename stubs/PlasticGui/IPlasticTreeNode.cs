@@ -1,5 +1,6 @@
 // Stand-in for PlasticGui.IPlasticTreeNode of the host program's GUI assembly: a node of the
-// caller's tree model, with its check state.
+// caller's tree model, with its check state. GetChild lets the meta-pair lookup reach a node's
+// siblings.
 namespace PlasticGui
 {
     public interface IPlasticTreeNode
@@ -7,6 +8,8 @@ namespace PlasticGui
         IPlasticTreeNode GetParent();
 
         int GetChildrenCount();
+
+        IPlasticTreeNode GetChild(int index);
 
         bool? GetIsCheckedValue();
 

@@ -323,7 +323,7 @@ namespace AppUiFramework.DataGrid.Table
                 ListSortDirection.Ascending : ListSortDirection.Descending;
 
             // The source sort and the column's SortDirection are both set so that they agree.
-            result.SortBy(sortColumn, direction);
+            ((ITreeDataGridSource)result).SortBy(sortColumn, direction);
             sortColumn.SortDirection = direction;
 
             return result;
