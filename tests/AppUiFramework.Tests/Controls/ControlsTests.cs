@@ -233,8 +233,13 @@ namespace AppUiFramework.Tests.Controls
 
             UpdateComboBox.AddSortedAndSelect(comboBox, "alpha");
 
-            Assert.Equal(new[] { "alpha", "beta", "gamma" }, comboBox.Items.Cast<string>());
+            comboBox.IsDropDownOpen = true;
+            comboBox.UpdateLayout();
+
+            Assert.Equal(3, comboBox.ItemCount);
+            Assert.Equal(new[] { "alpha", "beta", "gamma" }, comboBox.GetRealizedContainers().Cast<ComboBoxItem>().Select(i => i.Content));
             Assert.Equal("alpha", comboBox.SelectedItem);
+            comboBox.IsDropDownOpen = false;
         }
 
         [AvaloniaFact]

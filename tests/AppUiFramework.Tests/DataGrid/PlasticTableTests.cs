@@ -110,6 +110,18 @@ namespace AppUiFramework.Tests.DataGrid
             Assert.Equal(3, table.GetSelectedRowsCount());
         }
 
+        [AvaloniaFact]
+        public void TypingOnTheTableSelectsByTheSearchValue()
+        {
+            PlasticTable<Item> table = Show(Item.BuildTable("search"));
+            Fill(table, Item.List("ann", "bob", "carl"), "ann");
+            table.Table.Focus();
+
+            TopLevel.GetTopLevel(table.Table).KeyTextInput("c");
+
+            Assert.Equal("carl", table.GetSelectedRow().Name);
+        }
+
         internal static PlasticTable<Item> Show(PlasticTable<Item> table)
         {
             ControlBuilderTests.Show(new Border { Width = 300, Height = 200, Child = table.Table });

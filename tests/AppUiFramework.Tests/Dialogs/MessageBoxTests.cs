@@ -39,6 +39,32 @@ namespace AppUiFramework.Tests.Dialogs
         }
 
         [AvaloniaFact]
+        public void SelectableTextAndLearnMoreAreShownBelowTheMessage()
+        {
+            Window owner = ShowOwner();
+            string selectable = null;
+            bool learnMoreShown = false;
+            TextBlock learnMore = new TextBlock { Text = "Read the guide" };
+
+            WhenShown<MessageBox>(owner, messageBox =>
+            {
+                selectable = messageBox.GetLogicalDescendants().OfType<TextBox>().Single().Text;
+                Click(messageBox, "OK");
+            });
+            MessageBox.ShowSelectableMessage(owner, "Error", "The command failed:", "exit code 2");
+
+            WhenShown<MessageBox>(owner, messageBox =>
+            {
+                learnMoreShown = messageBox.GetLogicalDescendants().Contains(learnMore);
+                Click(messageBox, "Close");
+            });
+            MessageBox.ShowCustomMessageWithLearnMore(owner, "Tip", "Try this.", "Close", learnMoreContent: learnMore);
+
+            Assert.Equal("exit code 2", selectable);
+            Assert.True(learnMoreShown);
+        }
+
+        [AvaloniaFact]
         public void EachButtonSetHasItsButtonsInOrderAndEscapeGivesNone()
         {
             Window owner = ShowOwner();
