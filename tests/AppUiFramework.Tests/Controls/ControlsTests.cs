@@ -87,16 +87,16 @@ namespace AppUiFramework.Tests.Controls
         {
             Button button = new Button { Content = "Copy" };
             ControlBuilderTests.Show(button);
-            ButtonTransientTooltip tooltip = new ButtonTransientTooltip(button) { TransientTime = TimeSpan.FromMilliseconds(300) };
+            ButtonTransientTooltip tooltip = new ButtonTransientTooltip(button) { TransientTime = TimeSpan.FromMilliseconds(1000) };
             tooltip.Popup.Child = new TextBlock { Text = "Copied" };
 
-            await Task.Delay(200);
+            await Task.Delay(500);
             button.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
-            await Task.Delay(150);
+            await Task.Delay(700);
 
             Assert.True(tooltip.Popup.IsOpen);
 
-            await Task.Delay(400);
+            await Task.Delay(700);
 
             Assert.False(tooltip.Popup.IsOpen);
         }

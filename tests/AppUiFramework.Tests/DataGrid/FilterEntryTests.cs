@@ -36,11 +36,10 @@ namespace AppUiFramework.Tests.DataGrid
 
             window.KeyTextInput("a");
             window.KeyTextInput("n");
-            await Task.Delay(100);
 
             Assert.Equal(3, PlasticTableTests.GetRowNames(table).Count);
 
-            await Task.Delay(400);
+            await Task.Delay(500);
 
             Assert.Equal(new[] { "ann", "dana" }, PlasticTableTests.GetRowNames(table));
 

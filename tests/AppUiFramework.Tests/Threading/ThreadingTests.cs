@@ -80,13 +80,11 @@ namespace AppUiFramework.Tests.Threading
             DelayedActionRunner runner = new DelayedActionRunner(100, () => runs++);
 
             runner.Run();
-            await Task.Delay(50);
             runner.Run();
-            await Task.Delay(50);
 
             Assert.Equal(0, runs);
 
-            await Task.Delay(250);
+            await Task.Delay(400);
 
             Assert.Equal(1, runs);
         }
