@@ -74,7 +74,7 @@ namespace AppUiFramework.Tests.DataGrid
                 Columns =
                 {
                     new HierarchicalExpanderColumn<IPlasticTreeNode>(
-                        new TemplateColumn<IPlasticTreeNode>("Name", new FuncDataTemplate<IPlasticTreeNode>((node, _) =>
+                        new TemplateColumn<IPlasticTreeNode>("Name", new FuncDataTemplate<IPlasticTreeNode>((node, _) => node == null ? null :
                             PlasticTableCellBuilder.CreateCellControl(
                                 RenderType.CheckBox | RenderType.Text,
                                 new PlasticTableCell[]

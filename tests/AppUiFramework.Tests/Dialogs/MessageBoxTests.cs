@@ -168,7 +168,13 @@ namespace AppUiFramework.Tests.Dialogs
 
         internal static void WhenShown<T>(Window owner, Action<T> action) where T : Window
         {
-            Dispatcher.UIThread.Post(() => action(owner.OwnedWindows.OfType<T>().Last()), DispatcherPriority.Background);
+            Dispatcher.UIThread.Post(async () =>
+            {
+                while (!owner.OwnedWindows.OfType<T>().Any(window => window.IsVisible))
+                    await Task.Delay(10);
+
+                action(owner.OwnedWindows.OfType<T>().Last());
+            }, DispatcherPriority.Background);
         }
 
         static Button[] GetButtons(MessageBox messageBox)
