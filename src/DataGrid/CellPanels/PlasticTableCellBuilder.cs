@@ -80,7 +80,6 @@ namespace AppUiFramework.DataGrid.CellPanels
             if (!parts.Select(part => part.Item2).SequenceEqual(cellControl.RenderTypes))
             {
                 Release(cellControl);
-                cellControl.Children.Clear();
                 cellControl.RenderTypes = parts.Select(part => part.Item2).ToList();
 
                 foreach ((PlasticTableCell _, RenderType renderType) in parts)
