@@ -10,21 +10,21 @@ namespace AppUiFramework
         /// </summary>
         public static void AddSortedAndSelect(ComboBox comboBox, string item)
         {
-            var items = (List<string>)comboBox.ItemsSource;
+            var items = new List<string>((List<string>)comboBox.ItemsSource);
             int itemIndex = items.IndexOf(item);
 
             if (itemIndex == -1)
                 items.Add(item);
 
             items.Sort();
-            // Assigns a copy: the same list again would not be shown.
-            comboBox.ItemsSource = new List<string>(items);
+            // Assigns the changed copy: the live list, changed in place, would not be shown.
+            comboBox.ItemsSource = items;
             comboBox.SelectedIndex = items.IndexOf(item);
         }
 
         public static void SelectAddingIfNotExist(ComboBox comboBox, string item)
         {
-            var items = (List<string>)comboBox.ItemsSource;
+            var items = new List<string>((List<string>)comboBox.ItemsSource);
             int itemIndex = items.IndexOf(item);
 
             if (itemIndex >= 0)
@@ -34,7 +34,7 @@ namespace AppUiFramework
             }
 
             items.Add(item);
-            comboBox.ItemsSource = new List<string>(items);
+            comboBox.ItemsSource = items;
             comboBox.SelectedIndex = items.IndexOf(item);
         }
     }

@@ -1,30 +1,12 @@
 using Avalonia.Controls;
-using Avalonia.Input;
 
 namespace AppUiFramework.Theme.Controls
 {
     /// <summary>
-    /// A combo box with the :pressed pseudo-class while the pointer is pressed on it, for the
-    /// theme's pressed-state style.
+    /// A combo box for the theme's pressed-state style: ComboBox itself sets :pressed while the
+    /// pointer is pressed on it, and opens the drop-down on release.
     /// </summary>
     public class ComboBoxWithPressedState : ComboBox
     {
-        protected override void OnPointerPressed(PointerPressedEventArgs e)
-        {
-            PseudoClasses.Set(":pressed", true);
-            base.OnPointerPressed(e);
-        }
-
-        protected override void OnPointerReleased(PointerReleasedEventArgs e)
-        {
-            PseudoClasses.Set(":pressed", false);
-            base.OnPointerReleased(e);
-        }
-
-        protected override void OnPointerCaptureLost(PointerCaptureLostEventArgs e)
-        {
-            PseudoClasses.Set(":pressed", false);
-            base.OnPointerCaptureLost(e);
-        }
     }
 }

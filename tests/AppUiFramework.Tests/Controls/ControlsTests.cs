@@ -225,20 +225,35 @@ namespace AppUiFramework.Tests.Controls
         }
 
         [AvaloniaFact]
-        public void ComboBoxShowsTheAddedItemSortedAndSelected()
+        public void ComboBoxOpensAndClosesOnAClick()
         {
             ComboBox comboBox = ControlBuilder.ComboBoxes.CreateComboBox();
             comboBox.ItemsSource = new List<string> { "beta", "gamma" };
             ControlBuilderTests.Show(comboBox);
 
-            UpdateComboBox.AddSortedAndSelect(comboBox, "alpha");
+            ControlBuilderTests.Click(comboBox);
+            Assert.True(comboBox.IsDropDownOpen);
 
+            ControlBuilderTests.Click(comboBox);
+            Assert.False(comboBox.IsDropDownOpen);
+        }
+
+        [AvaloniaFact]
+        public void ComboBoxOnceOpenedShowsTheAddedItemsSortedAndSelected()
+        {
+            ComboBox comboBox = ControlBuilder.ComboBoxes.CreateComboBox();
+            comboBox.ItemsSource = new List<string> { "beta", "gamma" };
+            ControlBuilderTests.Show(comboBox);
             comboBox.IsDropDownOpen = true;
             comboBox.UpdateLayout();
+            comboBox.SelectedIndex = 1;
 
-            Assert.Equal(3, comboBox.ItemCount);
-            Assert.Equal(new[] { "alpha", "beta", "gamma" }, comboBox.GetRealizedContainers().Cast<ComboBoxItem>().Select(i => i.Content));
-            Assert.Equal("alpha", comboBox.SelectedItem);
+            UpdateComboBox.AddSortedAndSelect(comboBox, "alpha");
+            UpdateComboBox.SelectAddingIfNotExist(comboBox, "kiwi");
+            comboBox.UpdateLayout();
+
+            Assert.Equal(new[] { "alpha", "beta", "gamma", "kiwi" }, comboBox.GetRealizedContainers().Cast<ComboBoxItem>().Select(i => i.Content));
+            Assert.Equal("kiwi", comboBox.SelectedItem);
             comboBox.IsDropDownOpen = false;
         }
 
