@@ -1,3 +1,5 @@
+using System;
+
 using Avalonia;
 using Avalonia.Controls;
 
@@ -8,6 +10,8 @@ namespace AppUiFramework.Controls
     /// </summary>
     public class SeletableTextBlockAutoTooltip : SelectableTextBlock
     {
+        protected override Type StyleKeyOverride => typeof(SelectableTextBlock);
+
         protected override Size ArrangeOverride(Size finalSize)
         {
             Size result = base.ArrangeOverride(finalSize);

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 
 using Avalonia;
@@ -10,6 +11,8 @@ namespace AppUiFramework.Controls
     /// </summary>
     public class TextBlockAutoTooltip : TextBlock
     {
+        protected override Type StyleKeyOverride => typeof(TextBlock);
+
         protected override Size ArrangeOverride(Size finalSize)
         {
             Size result = base.ArrangeOverride(finalSize);

@@ -85,6 +85,8 @@ namespace AppUiFramework.Theme
             // CurrentTheme is set only after every style is loaded, so it always names the colour
             // set in place.
             CurrentTheme = theme;
+            Application.Current.RequestedThemeVariant =
+                theme == Name.Dark ? ThemeVariant.Dark : ThemeVariant.Light;
 
             // Diff/merge colours live outside the Avalonia resources, so they are set here rather
             // than by the style includes.
@@ -102,6 +104,8 @@ namespace AppUiFramework.Theme
             Application.Current.Styles[0] = GetColors(theme);
 
             CurrentTheme = theme;
+            Application.Current.RequestedThemeVariant =
+                theme == Name.Dark ? ThemeVariant.Dark : ThemeVariant.Light;
             DiffMergeColorThemeSetter.SetColorTheme(theme);
 
             // Reapplies the current side-bar scheme after the colours change. The Default scheme

@@ -131,13 +131,16 @@ namespace AppUiFramework.Tests.Controls
         [AvaloniaFact]
         public void ExpandedGroupRowTakesTheSpaceLeft()
         {
-            ExpanderGroup group = new ExpanderGroup();
+            ExpanderGroup group = new ExpanderGroup { Width = 300, Height = 200 };
             group.Add(new TextBlock { Text = "One" }, new TextBlock { Text = "1" });
             group.Add(new TextBlock { Text = "Two" }, new TextBlock { Text = "2" });
 
             group.Expand(0);
+            ControlBuilderTests.Show(group);
 
             Assert.Equal(GridLength.Star, group.RowDefinitions[0].Height);
+            Assert.All(group.Expanders, expander => Assert.Equal(300, expander.Bounds.Width));
+            Assert.Equal(200, group.Expanders[0].Bounds.Height + group.Expanders[1].Bounds.Height);
             Assert.Equal(new Thickness(0, 1, 0, 0), group.Expanders[1].BorderThickness);
             Assert.Throws<ArgumentOutOfRangeException>(() => group.Expand(2));
         }

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 
+using Avalonia;
 using Avalonia.Headless.XUnit;
 using Avalonia.Media;
+using Avalonia.Styling;
 using Xunit;
 
 using AppUiFramework.Theme;
@@ -26,6 +28,7 @@ namespace AppUiFramework.Tests.Theme
 
             Assert.Equal(AppTheme.Name.Dark, AppTheme.CurrentTheme);
             Assert.Equal(DarkTextColor, ThemeColors.GetColor(ThemeColors.Name.TextColor));
+            Assert.Equal(ThemeVariant.Dark, Application.Current.ActualThemeVariant);
         }
 
         [AvaloniaFact]
@@ -39,6 +42,18 @@ namespace AppUiFramework.Tests.Theme
 
             Assert.Equal(AppTheme.Name.Dark, AppTheme.CurrentTheme);
             Assert.Equal(DarkTextColor, ThemeColors.GetColor(ThemeColors.Name.TextColor));
+        }
+
+        [AvaloniaFact]
+        public void FluentThemeVariantFollowsTheSwitch()
+        {
+            AppTheme.SwitchTheme(AppTheme.Name.Dark);
+
+            Assert.Equal(ThemeVariant.Dark, Application.Current.ActualThemeVariant);
+
+            AppTheme.SwitchTheme(AppTheme.Name.Light);
+
+            Assert.Equal(ThemeVariant.Light, Application.Current.ActualThemeVariant);
         }
 
         [AvaloniaFact]
