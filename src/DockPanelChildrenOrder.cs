@@ -6,7 +6,6 @@ namespace AppUiFramework
     /// </summary>
     public enum DockPanelChildrenOrder
     {
-        TopBottomLeftRight,
-        LeftRightTopBottom
+        TopBottomLeftRight
     }
 }

@@ -32,9 +32,8 @@ namespace AppUiFramework
             T[] bottom,
             DockPanelChildrenOrder order) where T : Control
         {
-            List<KeyValuePair<Dock, T[]>> edges = order == DockPanelChildrenOrder.TopBottomLeftRight ?
-                new List<KeyValuePair<Dock, T[]>> { new(Dock.Top, top), new(Dock.Bottom, bottom), new(Dock.Left, left), new(Dock.Right, right) } :
-                new List<KeyValuePair<Dock, T[]>> { new(Dock.Left, left), new(Dock.Right, right), new(Dock.Top, top), new(Dock.Bottom, bottom) };
+            List<KeyValuePair<Dock, T[]>> edges =
+                new List<KeyValuePair<Dock, T[]>> { new(Dock.Top, top), new(Dock.Bottom, bottom), new(Dock.Left, left), new(Dock.Right, right) };
 
             foreach (KeyValuePair<Dock, T[]> edge in edges)
             {

@@ -1,7 +1,6 @@
 using System;
 
 using Avalonia;
-using Avalonia.Controls;
 
 namespace AppUiFramework.Controls
 {

@@ -8,7 +8,7 @@ namespace AppUiFramework.Controls
 {
     /// <summary>
     /// A text box whose DropDown menu opens with the Down key; choosing one of its items puts the
-    /// item's header in the text and makes it the selected index.
+    /// item's header in the text and raises SelectedIndexChanged.
     /// </summary>
     public class DropDownTextBox : TextBox
     {
@@ -29,8 +29,6 @@ namespace AppUiFramework.Controls
             }
         }
 
-        public int SelectedIndex { get; private set; } = -1;
-
         protected override void OnKeyDown(KeyEventArgs e)
         {
             if (e.Key == Key.Down && mDropDown != null)
@@ -48,7 +46,6 @@ namespace AppUiFramework.Controls
             if (e.Source is not MenuItem item)
                 return;
 
-            SelectedIndex = mDropDown.Items.IndexOf(item);
             Text = item.Header?.ToString();
             SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
         }

@@ -16,10 +16,5 @@ namespace AppUiFramework.Menu
         {
             menuItem.SetValue(IconHoverProperty, image);
         }
-
-        public static Image GetIconHover(MenuItem menuItem)
-        {
-            return menuItem.GetValue(IconHoverProperty);
-        }
     }
 }

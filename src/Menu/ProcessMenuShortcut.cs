@@ -5,7 +5,6 @@ using Avalonia.Controls;
 using Avalonia.Input;
 using Avalonia.Interactivity;
 
-
 namespace AppUiFramework.Menu
 {
     /// <summary>

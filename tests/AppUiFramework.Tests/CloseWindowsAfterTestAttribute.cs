@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Reflection;
 
 using Avalonia.Controls;
-using Avalonia.Interactivity;
 using Avalonia.Threading;
 using Xunit.Sdk;
 

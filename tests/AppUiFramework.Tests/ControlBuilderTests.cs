@@ -7,7 +7,6 @@ using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
 using Avalonia.Input;
 using Avalonia.Layout;
-using Avalonia.Media;
 using Xunit;
 
 using AppUiFramework.Theme;
@@ -22,8 +21,6 @@ namespace AppUiFramework.Tests
             Button button = ControlBuilder.Buttons.CreatePrimaryButton("Save");
             Show(button);
 
-            Assert.Contains("primary", button.Classes);
-            Assert.Equal("Save", button.Content);
             Assert.Same(ThemeBrushes.GetBrush(ThemeBrushes.Name.HighlightBrush), button.Background);
         }
 

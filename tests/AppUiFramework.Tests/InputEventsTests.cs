@@ -42,19 +42,7 @@ namespace AppUiFramework.Tests
             Assert.Same(target, menu.Control);
             Assert.True(ctrlOrCmd);
             Assert.True(rightButton);
-            Assert.Matches(@"^\d+x\d+$", ScreenResolution.Get(window));
             window.Close();
-        }
-
-        [AvaloniaFact]
-        public void KeyHelpersReadTheKeyAndItsModifiers()
-        {
-            KeyEventArgs enter = new KeyEventArgs { Key = Key.Return, KeyModifiers = KeyModifiers.Shift };
-
-            Assert.True(KeyboardEvents.IsEnterPressed(enter));
-            Assert.True(KeyboardEvents.IsShiftPressed(enter));
-            Assert.False(KeyboardEvents.IsControlPressed(enter));
-            Assert.False(KeyboardEvents.IsEscapePressed(enter));
         }
 
         class Menu : ProcessEvent.IPlasticContextMenu

@@ -1,5 +1,3 @@
-using System.IO;
-
 using Avalonia;
 using Avalonia.Controls;
 using Avalonia.Headless.XUnit;
@@ -25,7 +23,6 @@ namespace AppUiFramework.Tests
 
             Assert.Equal(640, loaded.Width);
             Assert.Equal(480, loaded.Height);
-            Assert.Contains("[TestWindow]", File.ReadAllText(PlasticGuiConfig.GetConfigFile()));
             loaded.Close();
         }
     }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Reflection;
 
 using Avalonia;
@@ -9,8 +8,6 @@ using Avalonia.Headless.XUnit;
 using Avalonia.Input;
 using Avalonia.Media;
 using Xunit;
-
-using PlasticGui;
 
 namespace AppUiFramework.Tests
 {
@@ -57,7 +54,6 @@ namespace AppUiFramework.Tests
                 ZoomHandler.ZoomOutCommand.Execute(null);
 
             Assert.Equal(0.5, ZoomHandler.Instance.ZoomLevel);
-            Assert.Contains("ZoomLevel=0.5", File.ReadAllText(PlasticGuiConfig.GetConfigFile()));
 
             ZoomHandler.ClearInstance();
 

@@ -6,14 +6,5 @@ namespace AppUiFramework.Controls.DialogHostAvalonia
 
     public class DialogClosingEventArgs : EventArgs
     {
-        public DialogSession Session { get; }
-
-        public object Parameter { get; }
-
-        internal DialogClosingEventArgs(DialogSession session, object parameter)
-        {
-            Session = session;
-            Parameter = parameter;
-        }
     }
 }

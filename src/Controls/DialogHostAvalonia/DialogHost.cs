@@ -44,7 +44,7 @@ namespace AppUiFramework.Controls.DialogHostAvalonia
 
             CurrentSession = new DialogSession(parameter =>
             {
-                closing?.Invoke(this, new DialogClosingEventArgs(CurrentSession, parameter));
+                closing?.Invoke(this, new DialogClosingEventArgs());
 
                 CurrentSession = null;
                 IsOpen = false;
@@ -54,7 +54,7 @@ namespace AppUiFramework.Controls.DialogHostAvalonia
 
             DialogContent = content;
             IsOpen = true;
-            opened?.Invoke(this, new DialogOpenedEventArgs(CurrentSession));
+            opened?.Invoke(this, new DialogOpenedEventArgs());
 
             return result.Task;
         }

@@ -6,11 +6,5 @@ namespace AppUiFramework.Controls.DialogHostAvalonia
 
     public class DialogOpenedEventArgs : EventArgs
     {
-        public DialogSession Session { get; }
-
-        internal DialogOpenedEventArgs(DialogSession session)
-        {
-            Session = session;
-        }
     }
 }

@@ -7,8 +7,6 @@ namespace AppUiFramework.Controls.DialogHostAvalonia
     /// </summary>
     public class DialogSession
     {
-        public bool IsEnded { get; private set; }
-
         internal DialogSession(Action<object> close)
         {
             mClose = close;
@@ -16,13 +14,14 @@ namespace AppUiFramework.Controls.DialogHostAvalonia
 
         public void Close(object result)
         {
-            if (IsEnded)
+            if (mIsEnded)
                 return;
 
-            IsEnded = true;
+            mIsEnded = true;
             mClose(result);
         }
 
         readonly Action<object> mClose;
+        bool mIsEnded;
     }
 }

@@ -32,15 +32,16 @@ namespace AppUiFramework.Native.Windows
                 if (result == IntPtr.Zero || fileInfo.hIcon == IntPtr.Zero)
                     return false;
 
-                using System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(fileInfo.hIcon);
-                using System.Drawing.Bitmap bitmap = icon.ToBitmap();
-                using MemoryStream stream = new MemoryStream();
+                using (System.Drawing.Icon icon = System.Drawing.Icon.FromHandle(fileInfo.hIcon))
+                using (System.Drawing.Bitmap bitmap = icon.ToBitmap())
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                    stream.Position = 0;
 
-                bitmap.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
-                stream.Position = 0;
-
-                imageSource = new Bitmap(stream);
-                return true;
+                    imageSource = new Bitmap(stream);
+                    return true;
+                }
             }
             catch (Exception ex)
             {

@@ -6,8 +6,15 @@ namespace PlasticGui.Help
 {
     public class HelpData
     {
-        public string CleanText { get; init; }
-        public List<HelpLink> Links { get; init; }
-        public List<HelpFormat> FormattedBlocks { get; init; }
+        public HelpData(string cleanText, List<HelpLink> links, List<HelpFormat> formattedBlocks)
+        {
+            CleanText = cleanText;
+            Links = links;
+            FormattedBlocks = formattedBlocks;
+        }
+
+        public string CleanText { get; }
+        public List<HelpLink> Links { get; }
+        public List<HelpFormat> FormattedBlocks { get; }
     }
 }

@@ -13,8 +13,15 @@ namespace PlasticGui.Help
             Note
         }
 
-        public int Position { get; init; }
-        public int Length { get; init; }
-        public FormatType Type { get; init; }
+        public HelpFormat(int position, int length, FormatType type)
+        {
+            Position = position;
+            Length = length;
+            Type = type;
+        }
+
+        public int Position { get; }
+        public int Length { get; }
+        public FormatType Type { get; }
     }
 }

@@ -4,8 +4,15 @@ namespace PlasticGui.Help
 {
     public class HelpLink
     {
-        public int Position { get; init; }
-        public int Length { get; init; }
-        public string Link { get; init; }
+        public HelpLink(int position, int length, string link)
+        {
+            Position = position;
+            Length = length;
+            Link = link;
+        }
+
+        public int Position { get; }
+        public int Length { get; }
+        public string Link { get; }
     }
 }

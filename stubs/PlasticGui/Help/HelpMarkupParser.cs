@@ -30,23 +30,23 @@ namespace PlasticGui.Help
 
         public static HelpData Parse(string markup, Platform platform)
         {
-            markup = PlatformBlock.Replace(markup, match =>
-                match.Groups[1].Value == PlatformTags[platform] ? match.Groups[2].Value : string.Empty);
+            markup = mPlatformBlock.Replace(markup, match =>
+                match.Groups[1].Value == mPlatformTags[platform] ? match.Groups[2].Value : string.Empty);
 
             StringBuilder cleanText = new StringBuilder();
             List<HelpLink> links = new List<HelpLink>();
             List<HelpFormat> formats = new List<HelpFormat>();
             int lastEnd = 0;
 
-            foreach (Match match in Span.Matches(markup))
+            foreach (Match match in mSpan.Matches(markup))
             {
                 cleanText.Append(markup, lastEnd, match.Index - lastEnd);
                 string text = match.Groups[3].Value;
 
                 if (match.Groups[2].Success)
-                    links.Add(new HelpLink { Position = cleanText.Length, Length = text.Length, Link = match.Groups[2].Value });
+                    links.Add(new HelpLink(cleanText.Length, text.Length, match.Groups[2].Value));
                 else
-                    formats.Add(new HelpFormat { Position = cleanText.Length, Length = text.Length, Type = FormatTags[match.Groups[1].Value] });
+                    formats.Add(new HelpFormat(cleanText.Length, text.Length, mFormatTags[match.Groups[1].Value]));
 
                 cleanText.Append(text);
                 lastEnd = match.Index + match.Length;
@@ -54,23 +54,23 @@ namespace PlasticGui.Help
 
             cleanText.Append(markup, lastEnd, markup.Length - lastEnd);
 
-            return new HelpData { CleanText = cleanText.ToString(), Links = links, FormattedBlocks = formats };
+            return new HelpData(cleanText.ToString(), links, formats);
         }
 
-        static readonly Regex PlatformBlock = new Regex(
+        static readonly Regex mPlatformBlock = new Regex(
             @"\[(windows|linux|mac)\](.*?)\[/\1\]", RegexOptions.Singleline);
 
-        static readonly Regex Span = new Regex(
+        static readonly Regex mSpan = new Regex(
             @"\[(?:(title|subtitle|em|code|note)|link=([^\]]+))\](.*?)\[/(?:\1|link)\]", RegexOptions.Singleline);
 
-        static readonly Dictionary<Platform, string> PlatformTags = new Dictionary<Platform, string>
+        static readonly Dictionary<Platform, string> mPlatformTags = new Dictionary<Platform, string>
         {
             { Platform.Windows, "windows" },
             { Platform.Linux, "linux" },
             { Platform.Mac, "mac" }
         };
 
-        static readonly Dictionary<string, HelpFormat.FormatType> FormatTags = new Dictionary<string, HelpFormat.FormatType>
+        static readonly Dictionary<string, HelpFormat.FormatType> mFormatTags = new Dictionary<string, HelpFormat.FormatType>
         {
             { "title", HelpFormat.FormatType.Title },
             { "subtitle", HelpFormat.FormatType.Subtitle },

@@ -1,9 +1,16 @@
 // Stand-in for PlasticGui.Help.ViewType of the host program's GUI assembly: the view a help
-// panel serves, equal by name.
+// panel serves.
 namespace PlasticGui.Help
 {
-    public record ViewType(string Name)
+    public class ViewType
     {
         public static readonly ViewType None = new ViewType("None");
+
+        public ViewType(string name)
+        {
+            Name = name;
+        }
+
+        public string Name { get; }
     }
 }

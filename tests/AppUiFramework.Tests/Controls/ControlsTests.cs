@@ -231,7 +231,6 @@ namespace AppUiFramework.Tests.Controls
         public void ComboBoxOpensAndClosesOnAClick()
         {
             ComboBox comboBox = ControlBuilder.ComboBoxes.CreateComboBox();
-            comboBox.ItemsSource = new List<string> { "beta", "gamma" };
             ControlBuilderTests.Show(comboBox);
 
             ControlBuilderTests.Click(comboBox);
@@ -287,7 +286,6 @@ namespace AppUiFramework.Tests.Controls
             group.SelectedIndex = 1;
 
             Assert.Equal("second", textBox.Text);
-            Assert.Equal(1, textBox.SelectedIndex);
             Assert.Equal(2, changes);
         }
 

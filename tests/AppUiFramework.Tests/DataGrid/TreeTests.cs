@@ -10,7 +10,6 @@ using Avalonia.Layout;
 using Avalonia.VisualTree;
 using Xunit;
 
-using AppUiFramework.DataGrid;
 using AppUiFramework.DataGrid.CellPanels;
 using AppUiFramework.DataGrid.Tree;
 using PlasticGui;

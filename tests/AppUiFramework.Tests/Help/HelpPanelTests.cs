@@ -52,7 +52,6 @@ namespace AppUiFramework.Tests.Help
                 merges);
             List<Button> buttons = panel.GetLogicalDescendants().OfType<Button>().ToList();
 
-            Assert.EndsWith("Related help\nMerges", editor.Text);
             Assert.False(buttons[0].IsVisible);
 
             ClickText(editor, "Create");

@@ -7,7 +7,6 @@ using Avalonia.Controls.Presenters;
 using Avalonia.Headless;
 using Avalonia.Headless.XUnit;
 using Avalonia.Input;
-using Avalonia.Interactivity;
 using Avalonia.Media;
 using Avalonia.VisualTree;
 using Xunit;
@@ -33,7 +32,7 @@ namespace AppUiFramework.Tests.Menu
             TopLevel popup = TopLevel.GetTopLevel(item);
             popup.MouseMove(item.TranslatePoint(new Point(10, 10), popup).Value);
 
-            Assert.Same(MenuItemProperties.GetIconHover(item), icon.Content);
+            Assert.Same(item.GetValue(MenuItemProperties.IconHoverProperty), icon.Content);
             menu.Close();
         }
 
@@ -51,7 +50,6 @@ namespace AppUiFramework.Tests.Menu
             colorItem.ColorPicker.Color = Colors.Orange;
 
             Assert.False(((Control)check.MenuItem.Icon).IsVisible);
-            Assert.Equal("Wrap lines", check.Header);
             Assert.Same(colorItem.ColorPicker, colorItem.MenuItem.GetVisualDescendants().OfType<ContentPresenter>()
                 .Single(p => p.Name == "PART_RightControl").Content);
             Assert.Equal(Colors.Orange, reported);

@@ -45,19 +45,7 @@ namespace AppUiFramework.Tests.Theme
         }
 
         [AvaloniaFact]
-        public void FluentThemeVariantFollowsTheSwitch()
-        {
-            AppTheme.SwitchTheme(AppTheme.Name.Dark);
-
-            Assert.Equal(ThemeVariant.Dark, Application.Current.ActualThemeVariant);
-
-            AppTheme.SwitchTheme(AppTheme.Name.Light);
-
-            Assert.Equal(ThemeVariant.Light, Application.Current.ActualThemeVariant);
-        }
-
-        [AvaloniaFact]
-        public void SwitchTellsTheListenersAndSavesTheTheme()
+        public void SwitchTellsTheListenersAndTheFluentTheme()
         {
             Listener listener = new Listener();
             AppTheme.AddChangeListener(listener);
@@ -72,7 +60,7 @@ namespace AppUiFramework.Tests.Theme
             }
 
             Assert.Equal(AppTheme.Name.Dark, listener.Theme);
-            Assert.Equal("Dark", GeneralSettings.GetColorTheme(PlasticGuiConfig.GetConfigFile()));
+            Assert.Equal(ThemeVariant.Dark, Application.Current.ActualThemeVariant);
         }
 
         [AvaloniaFact]

@@ -2,6 +2,7 @@
 // link runs the view's action ("action:name"), shows another entry ("help:id") or opens a URL.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 using Codice.Utils;
 using PlasticGui.Help.ShowHelp;
@@ -21,8 +22,8 @@ namespace PlasticGui.Help.Actions
         {
             if (link.StartsWith(ACTION_PREFIX))
             {
-                if (viewActions.TryGetValue(new HelpAction(link.Substring(ACTION_PREFIX.Length)), out Action action))
-                    action();
+                string name = link.Substring(ACTION_PREFIX.Length);
+                viewActions.FirstOrDefault(viewAction => viewAction.Key.Name == name).Value?.Invoke();
                 return;
             }
 

@@ -1,17 +1,12 @@
 // Stand-in for PlasticGui.Help.ShowHelp.AutomaticallyCloseHelpPanel of the host program's GUI
-// assembly: the help panels to close on their own; a disposed panel leaves it.
-using System.Collections.Generic;
-
+// assembly, which closes help panels on its own: here no panel is closed that way, so taking a
+// disposed panel off its list does nothing.
 namespace PlasticGui.Help.ShowHelp
 {
     public static class AutomaticallyCloseHelpPanel
     {
         public static void Remove(IHelpPanel panel)
         {
-            lock (mPanels)
-                mPanels.Remove(panel);
         }
-
-        static readonly HashSet<IHelpPanel> mPanels = new HashSet<IHelpPanel>();
     }
 }
