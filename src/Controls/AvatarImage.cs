@@ -402,7 +402,7 @@ namespace AppUiFramework.Controls
                 {
                     // Results for a user name or size that has changed since the request was made
                     // are dropped.
-                    if (!UserName.Equals(loadedEmail) || size != loadedSize)
+                    if (!loadedEmail.Equals(UserName) || size != loadedSize)
                         return;
 
                     // On a resize reload, a failed load keeps the picture already shown.
