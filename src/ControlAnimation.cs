@@ -240,6 +240,11 @@ namespace AppUiFramework
                 double endHeight)
             {
                 TimeSpan duration = TimeSpan.FromMilliseconds(ANIMATION_DURATION_MS);
+
+                // A NaN height means auto-sized, so the height laid out is the starting point.
+                if (double.IsNaN(startHeight))
+                    startHeight = panel.Bounds.Height;
+
                 double length = endHeight - startHeight;
 
                 TopLevel topLevel = TopLevel.GetTopLevel(panel);

@@ -183,8 +183,8 @@ namespace AppUiFramework
 
         static void AddElementsLeftMargin(Panel panel, double leftMargin, params Control[] elements)
         {
-            // Same rule as the vertical case, but the spacing is added to the left margin. Later
-            // elements are also centered horizontally.
+            // Same rule as the vertical case, but the spacing is added to the left margin. Every
+            // element is centered vertically in the row.
             Control element = elements[0];
             element.VerticalAlignment = VerticalAlignment.Center;
             panel.Children.Add(element);
@@ -199,7 +199,7 @@ namespace AppUiFramework
                     element.Margin.Right,
                     element.Margin.Bottom);
 
-                element.HorizontalAlignment = HorizontalAlignment.Center;
+                element.VerticalAlignment = VerticalAlignment.Center;
                 panel.Children.Add(element);
             }
         }

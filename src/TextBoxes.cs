@@ -248,10 +248,10 @@ namespace AppUiFramework
                     if (string.IsNullOrEmpty(pastedText))
                         return;
 
-                    // Example: "a" + NewLine + "b" becomes "a b". Each NewLine turns into one
-                    // space.
+                    // Example: "a" + NewLine + "b" becomes "a b". Each line break, CR-LF, LF or CR
+                    // alike, turns into one space.
                     if (!textBox.AcceptsReturn)
-                        pastedText = pastedText.Replace(System.Environment.NewLine, " ");
+                        pastedText = pastedText.ReplaceLineEndings(" ");
 
                     if (!textBox.AcceptsTab)
                         pastedText = pastedText.Replace("\t", " ");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 
 namespace AppUiFramework
@@ -36,10 +37,12 @@ namespace AppUiFramework
             string rest = target;
 
             while (rest.Length > 0) {
-                // Case-insensitive under the current culture.
-                int findIndex = rest.IndexOf(textToMatch, StringComparison.CurrentCultureIgnoreCase);
+                // Case-insensitive under the current culture. The matched span may differ in
+                // length from textToMatch; an empty one, from ignorable characters, is no match.
+                int findIndex = CultureInfo.CurrentCulture.CompareInfo.IndexOf(
+                    rest, textToMatch, CompareOptions.IgnoreCase, out int matchLength);
 
-                if (findIndex < 0) {
+                if (findIndex < 0 || matchLength == 0) {
                     if (rest.Length > 0)
                         textMatches.Add(new TextMatch(rest, false));
                     break;
@@ -50,12 +53,12 @@ namespace AppUiFramework
                     textMatches.Add(new TextMatch(firstText, false));
                 }
 
-                // Takes textToMatch.Length characters; e.g. target "abcab" and "ab" give
-                // "ab"(match), "c", "ab"(match).
-                string matchesText = rest.Substring(findIndex, textToMatch.Length);
+                // Takes the matched span; e.g. target "abcab" and "ab" give "ab"(match), "c",
+                // "ab"(match).
+                string matchesText = rest.Substring(findIndex, matchLength);
                 textMatches.Add(new TextMatch(matchesText, true));
 
-                int idx = findIndex + textToMatch.Length;
+                int idx = findIndex + matchLength;
                 rest = rest.Substring(idx, rest.Length - idx);
             }
 

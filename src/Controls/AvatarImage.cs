@@ -90,7 +90,7 @@ namespace AppUiFramework.Controls
 
                 if (mShowTooltip)
                 {
-                    ToolTip.SetTip(this, value);
+                    ToolTip.SetTip(this, value ?? UserName);
                 }
             }
         }
@@ -172,6 +172,10 @@ namespace AppUiFramework.Controls
         /// </summary>
         public override void Render(DrawingContext context)
         {
+            // A disabled avatar is drawn whole at half opacity, and the state is popped at the end.
+            DrawingContext.PushedState? disabledOpacity =
+                IsEnabled ? null : context.PushOpacity(0.5);
+
             if (GravatarImageSource != null)
             {
                 DrawGravatarImage(context, GravatarImageSource);
@@ -185,9 +189,6 @@ namespace AppUiFramework.Controls
                 DrawEmptyAvatar(context, IsGroup);
             }
 
-            if (!IsEnabled)
-                context.PushOpacity(0.5);
-
             DrawBorder(context);
 
             // An explicit overlay icon replaces the admin badge; the two are never drawn together.
@@ -199,6 +200,8 @@ namespace AppUiFramework.Controls
             {
                 DrawOverlayIcon(context, PlasticImages.Name.IconAvatarAdmin);
             }
+
+            disabledOpacity?.Dispose();
         }
 
         void DrawOverlayIcon(DrawingContext context, PlasticImages.Name icon)

@@ -249,17 +249,17 @@ namespace AppUiFramework.Controls
 
         /// <summary>
         /// Keeps the title ending in ":" only while FilterText is non-empty. For example, "Branch"
-        /// becomes "Branch:" and goes back to "Branch". A null title throws here.
+        /// becomes "Branch:" and goes back to "Branch". A null title gets no separator.
         /// </summary>
         void SetupTitleSeparator()
         {
             if (!string.IsNullOrEmpty(FilterText) &&
-                !mTitleTextBlock.Text.EndsWith(TITLE_SEPARATOR))
+                mTitleTextBlock.Text?.EndsWith(TITLE_SEPARATOR) == false)
             {
                 mTitleTextBlock.Text += TITLE_SEPARATOR;
             }
             else if (
-                mTitleTextBlock.Text.EndsWith(TITLE_SEPARATOR) &&
+                mTitleTextBlock.Text?.EndsWith(TITLE_SEPARATOR) == true &&
                 string.IsNullOrEmpty(FilterText))
             {
                 // Title.Length equals the shown text length minus one, so this cuts the last

@@ -49,6 +49,10 @@ namespace AppUiFramework.ListBox
             if (entriesToSelect.Count == 0)
                 return;
 
+            // The entries replace the selection, so a row selected before and not among them is
+            // unselected.
+            list.Selection.Clear();
+
             foreach (T entry in entriesToSelect)
             {
                 int rowIndex = FindRowIndex(list, entry, sameObjectFunc);
@@ -56,15 +60,12 @@ namespace AppUiFramework.ListBox
                 if (rowIndex == -1)
                     continue;
 
-                // Select adds to the current selection without clearing it, so earlier selected
-                // rows stay selected.
                 list.Selection.Select(rowIndex);
             }
 
             if (list.Selection.Count > 0)
             {
-                // Scrolls to the first selected row, which may be an earlier selection rather than
-                // one restored here.
+                // Scrolls to the first restored row.
                 list.ScrollIntoView(GetFirstSelectedRow(list));
                 return;
             }

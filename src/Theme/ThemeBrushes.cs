@@ -169,11 +169,11 @@ namespace AppUiFramework.Theme
             int index = 0;
             if (!string.IsNullOrEmpty(userName))
             {
-                // The sum is over the UTF-16 char codes and is taken modulo 9, so the index is 0
-                // to 8. For example, "ab" gives 97 + 98 = 195, and 195 % 9 = 6, which is
-                // Avatar6Brush. Names that are anagrams of each other share a colour.
+                // The sum is over the UTF-16 char codes and is taken modulo 10, so the index is 0
+                // to 9. For example, "ab" gives 97 + 98 = 195, and 195 % 10 = 5, which is
+                // Avatar5Brush. Names that are anagrams of each other share a colour.
                 int sum = userName.Select(x => (int)x).Sum();
-                index = sum % 9;
+                index = sum % 10;
             }
 
             return GetBrush(GetBrushNameFromIndex(index));

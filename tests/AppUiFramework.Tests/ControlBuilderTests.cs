@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 
 using Avalonia;
@@ -58,7 +57,7 @@ namespace AppUiFramework.Tests
         {
             TextBox textBox = ControlBuilder.TextBoxes.CreateTextBox("[]");
             Window window = Show(textBox);
-            await window.Clipboard.SetTextAsync("a" + Environment.NewLine + "b\tc");
+            await window.Clipboard.SetTextAsync("a\r\nb\tc\nd");
 
             textBox.SelectionStart = 1;
             textBox.SelectionEnd = 1;
@@ -67,8 +66,8 @@ namespace AppUiFramework.Tests
             for (int i = 0; i < 20 && textBox.Text == "[]"; i++)
                 await Task.Delay(10);
 
-            Assert.Equal("[a b c]", textBox.Text);
-            Assert.Equal(6, textBox.CaretIndex);
+            Assert.Equal("[a b c d]", textBox.Text);
+            Assert.Equal(8, textBox.CaretIndex);
         }
 
         [AvaloniaFact]

@@ -72,6 +72,10 @@ namespace AppUiFramework.DataGrid.Table
 
             try
             {
+                // The entries replace the selection, so a row selected before and not among them
+                // is unselected.
+                table.RowSelection.Clear();
+
                 for (int idx = 0; idx < table.Source.Rows.Count; idx++)
                 {
                     T entryFromRow = DataGridOperations.GetNodeAtRow<T>(table, idx);

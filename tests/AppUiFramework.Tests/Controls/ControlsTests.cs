@@ -34,8 +34,8 @@ namespace AppUiFramework.Tests.Controls
             avatar.IsAdmin = true;
             Color adminCorner = Rendering.GetPixel(avatar, 40, 29, 34);
 
-            Assert.Same(ThemeBrushes.GetBrush(ThemeBrushes.Name.Avatar6Brush), avatar.Background);
-            Assert.Equal(ThemeBrushes.GetBrushColor(ThemeBrushes.Name.Avatar6Brush), plainCorner);
+            Assert.Same(ThemeBrushes.GetBrush(ThemeBrushes.Name.Avatar5Brush), avatar.Background);
+            Assert.Equal(ThemeBrushes.GetBrushColor(ThemeBrushes.Name.Avatar5Brush), plainCorner);
             Assert.Equal(ThemeBrushes.GetBrushColor(ThemeBrushes.Name.IconPrimaryBrush), adminCorner);
         }
 
@@ -160,6 +160,11 @@ namespace AppUiFramework.Tests.Controls
             button.ClearFilterButtonForTesting.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
 
             Assert.Equal(1, clears);
+
+            FilterButton untitled = new FilterButton();
+
+            Assert.Null(Record.Exception(() => untitled.FilterText = "ann"));
+            Assert.Null(Record.Exception(() => untitled.FilterText = null));
         }
 
         [AvaloniaFact]

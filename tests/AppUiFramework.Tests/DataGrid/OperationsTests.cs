@@ -54,11 +54,6 @@ namespace AppUiFramework.Tests.DataGrid
 
             ListBoxOperations.SetSelectedRows(list, new List<string> { "dana" }, 7, (item, target) => item == target);
 
-            Assert.Equal(new[] { "bob", "carl" }, ListBoxOperations.GetSelectedNodes<string>(list));
-
-            list.Selection.Clear();
-            ListBoxOperations.SetSelectedRows(list, new List<string> { "dana" }, 7, (item, target) => item == target);
-
             Assert.Equal(new[] { "carl" }, ListBoxOperations.GetSelectedNodes<string>(list));
         }
 

@@ -58,6 +58,10 @@ namespace AppUiFramework.Tests.DataGrid
             Fill(table, refreshed);
 
             Assert.Same(refreshed[1], table.GetSelectedRow());
+
+            table.SetSelectedRows(Item.List("carl"));
+
+            Assert.Equal(new[] { "carl" }, table.GetSelectedRows().Select(item => item.Name));
         }
 
         [AvaloniaFact]
